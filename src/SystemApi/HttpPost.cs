@@ -104,38 +104,7 @@ namespace NationalInstruments.SystemApi
 
         private void AddPostInput(string name, SysProperty value)
         {
-            string converted;
-            switch (value.Type)
-            {
-                case PropertyType.Bool:
-                    converted = ((bool)value ? "1" : "0");
-                    break;
-                case PropertyType.Timestamp:
-                    converted = SerializeDateTime((DateTime)value);
-                    break;
-                case PropertyType.Int:
-                    converted = ((int)value).ToString("D", System.Globalization.CultureInfo.InvariantCulture);
-                    break;
-                case PropertyType.UnsignedInt:
-                    converted = ((uint)value).ToString("D", System.Globalization.CultureInfo.InvariantCulture);
-                    break;
-                case PropertyType.Double:
-                    // "F" gives two decimal places, so 3.14159 is sent as "3.14".
-                    converted = ((double)value).ToString("F", System.Globalization.CultureInfo.InvariantCulture);
-                    break;
-                default:
-                    converted = value.ToString();
-                    break;
-            }
-            AddPostInput(name, converted);
-        }
-
-        private string SerializeDateTime(DateTime value)
-        {
-            var convertedTimestamp = SysTimestampHelper.ConvertTimestampUTC(value);
-            var convertedTime = convertedTimestamp.Select(dt => dt.ToString("X"));
-            // Each timestamp component is sent as hex, separated by single spaces.
-            return string.Join(" ", convertedTime);
+            AddPostInput(name, SysProperty.ToValueText(value));
         }
 
         public async Task<IReadOnlyList<XElement>> SendRequestAsync(HttpClient client)
