@@ -1,5 +1,4 @@
 using NationalInstruments.Internal.SystemApi;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using NationalInstruments.Internal.SystemApi;
 
 namespace NationalInstruments.Internal.SystemApi
 {

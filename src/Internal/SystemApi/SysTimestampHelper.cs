@@ -32,7 +32,7 @@ namespace NationalInstruments.Internal.SystemApi
                 seconds--;
                 remainder += TicksPerSecond;
             }
-            ulong fraction = (ulong)(((UInt128)(ulong)remainder << 64) / (ulong)TicksPerSecond);
+            ulong fraction = (ulong)(((UInt128)(ulong)remainder << 64) / TicksPerSecond);
             return new[] { (uint)fraction, (uint)(fraction >> 32), (uint)seconds, (uint)((ulong)seconds >> 32) };
         }
 
