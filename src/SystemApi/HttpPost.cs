@@ -24,11 +24,11 @@ namespace NationalInstruments.SystemApi
 
             _expectedResultElements = expectedResultElements.ToHashSet();
 
-            AddPostInput("Function", function);
-            AddPostInput("Version", SystemApiClient.SchemaVersion);
-            AddPostInput("Plugins", uri.Plugins);
-            AddPostInput("Items", uri.Items);
-            AddPostInput("response_encoding", "UTF-8");
+            AddPostInput(Constants.FunctionInputName, function);
+            AddPostInput(Constants.VersionInputName, SystemApiClient.SchemaVersion);
+            AddPostInput(Constants.PluginsInputName, uri.Plugins);
+            AddPostInput(Constants.ItemsInputName, uri.Items);
+            AddPostInput(Constants.ResponseEncodingName, Constants.Utf8EncodingName);
         }
 
         public static HttpPost CreateOpenPost(SysUri uri,string function, string baseAddress, params string[] expectedResultElements)
@@ -60,10 +60,10 @@ namespace NationalInstruments.SystemApi
             var i = 0;
             foreach (var tag in tags)
             {
-                AddPostInput("Tag_" + i, (int)tag);
+                AddPostInput(Constants.TagInputName + i, (int)tag);
                 i++;
             }
-            AddPostInput("NbrTags", i);
+            AddPostInput(Constants.NbrTagsInputName, i);
         }
 
         /// <summary>
@@ -90,15 +90,15 @@ namespace NationalInstruments.SystemApi
                 // Keys carry the bag index then the tag position, so the third tag of bag 0
                 // becomes "Tag_0_2", "Type_0_2" and "Value_0_2".
                 string suffix = string.Format("{0}_{1}", bagIndex, i);
-                AddPostInput("Tag_" + suffix, (int)tag);
-                AddPostInput("Type_" + suffix, (int)tag.PropertyType);
-                AddPostInput("Value_" + suffix, bag.GetProperty(tag));
+                AddPostInput(Constants.TagInputName + suffix, (int)tag);
+                AddPostInput(Constants.TypeInputName + suffix, (int)tag.PropertyType);
+                AddPostInput(Constants.PropertyValueInputName + suffix, bag.GetProperty(tag));
 
                 i++;
             }
             // The count key for a bag is "NbrTags_" plus the bag index and holds the number of
             // tags written.
-            AddPostInput(string.Format("{0}_{1}", "NbrTags", bagIndex), i);
+            AddPostInput(string.Format("{0}_{1}", Constants.NbrTagsInputName, bagIndex), i);
         }
 
         private void AddPostInput(string name, SysProperty value)
@@ -143,14 +143,14 @@ namespace NationalInstruments.SystemApi
             // Only the first node of the document is read; if it is not an element, the cast
             // yields null and the name check fails with a NullReferenceException.
             var xTree = XDocument.Parse(responseContent).FirstNode as XElement;
-            if (xTree.Name != "NISysAPI_Results")
+            if (xTree.Name != Constants.ResultsElementName)
             {
                 throw new SysApiException((int)SysApiErrorCode.SysAPI_ERR_XMLPARSING_FAILED);
             }
 
             // The service status is a hex string; a value with the sign bit set, such as
             // "80004005", parses to a negative int and is thrown as the error code itself.
-            int status = Convert.ToInt32(xTree.Attribute("hr").Value, 16);
+            int status = Convert.ToInt32(xTree.Attribute(Constants.HRESULTAttributeName).Value, 16);
             if (status < 0)
             {
                 throw new SysApiException(status);

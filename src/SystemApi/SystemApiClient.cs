@@ -26,18 +26,18 @@ namespace NationalInstruments.SystemApi
         {
             // Items in the target URI are rejected here; the search applies to the plugins and
             // host only.
-            var post = HttpPost.CreateOpenPost(new SysUri(targetURI, allowItemsInURI: false), "SearchForItemsAndProperties", _baseAddress, "PropertyBags");
+            var post = HttpPost.CreateOpenPost(new SysUri(targetURI, allowItemsInURI: false), Constants.SearchForItemsAndProperties, _baseAddress, Constants.PropertyBagsElementName);
 
             // The filter mode is sent even when no filter is given.
-            post.AddPostInput("FilterMode", (int)mode);
+            post.AddPostInput(Constants.FilterModeInputName, (int)mode);
             // The bag count is sent as a bool, so it is "1" with a filter and "0" without; only
             // one filter bag is ever sent, at index 0.
-            post.AddPostInput("NbrBags", filter != null);
+            post.AddPostInput(Constants.NbrPropertyBagsInputName, filter != null);
             post.AddPostInput(filter);
 
             // Property bags are gathered from any depth below each returned "PropertyBags"
             // element.
-            IReadOnlyList<XElement> xPropertyBags = (await post.SendRequestAsync(client)).SelectMany(x => x.Descendants("PropertyBag")).ToList();
+            IReadOnlyList<XElement> xPropertyBags = (await post.SendRequestAsync(client)).SelectMany(x => x.Descendants(Constants.PropertyBagElementName)).ToList();
 
             return xPropertyBags.Select(PropertyBag.FromXElement).ToList();
         }
